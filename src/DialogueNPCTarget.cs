@@ -44,10 +44,9 @@ public class DialogueNPCTarget : MonoBehaviour
             // selected answer's dialogue from its first line.
             if(talk.lines[currentLine].answers.Count > 0)
             {
-                Dialogue nextTalk = talk.lines[currentLine].answers[currentAnswer].nextDialoge;
                 // A null next dialogue makes RepaintDialogue do nothing, and later calls return
                 // false.
-                talk = nextTalk;
+                talk = talk.lines[currentLine].answers[currentAnswer].nextDialoge;
 
                 currentLine = 0;
                 currentAnswer = 0;
